@@ -349,6 +349,12 @@ public class Main : MonoBehaviour
                     }
                 }
             }
+            //問題集ボタン。問題集の選択に進む
+            if (Input.GetMouseButtonDown(0) && on_sys_button == 11)
+            {
+                se.Kettei();
+                state = states.file;
+            }
             if (settei.okini == 0)
             {
                 cur_path = read_path[0];
@@ -474,6 +480,8 @@ public class Main : MonoBehaviour
             {
                 se.Kettei();
                 Delete();
+                current.list = current.list_copy;
+                current.all_mondai = current.all_mondai_copy;
                 state = states.touroku;
             }
 
@@ -657,7 +665,7 @@ public class Main : MonoBehaviour
             input = new List<int>();
 
             mondai = current.list[current.number * 3];
-            mondai = mondai.Substring(0, mondai.Length - 1);
+            mondai = mondai.TrimEnd('\r');
             string[] kaisetsu = current.list[current.number * 3 + 2].Split(new char[] { '.' }, System.StringSplitOptions.RemoveEmptyEntries);
             kaisetsu[0] = kaisetsu[0].Replace(" ", "\u00A0");
             hint1.text = "・" + kaisetsu[0];
