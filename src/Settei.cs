@@ -134,13 +134,12 @@ public class Settei : MonoBehaviour {
 
         for (int i = 0; i < 4; i++)
         {
-            string hoge = sitei_count.Substring(i, 1);
-            kurai_sc[i].bangou = int.Parse(hoge);
+            kurai_sc[i].bangou = int.Parse(sitei_count.Substring(i, 1));
         }
 
-        string[] ffhoge = System.IO.Directory.GetFiles(Application.dataPath + "/../問題集", "*", System.IO.SearchOption.TopDirectoryOnly);
+        string[] filePaths = System.IO.Directory.GetFiles(Application.dataPath + "/../問題集", "*", System.IO.SearchOption.TopDirectoryOnly);
         sr.Close();
-        file_count = ffhoge.Length;
+        file_count = filePaths.Length;
     }
 
     public void Settei_save()
