@@ -1367,7 +1367,7 @@ public class Main : MonoBehaviour
             s.RemoveAt(k);
         }
 
-        retsu = (int)((button_count - 1) / 5);
+        retsu = (button_count - 1) / 5;
         int b = 0 - 50 * retsu;
         int c = -34;
 
